@@ -13,6 +13,7 @@ public class BGMLOOPFIX : MonoBehaviour
 		{
 			GetComponent<AudioSource> ().Stop ();
 			GetComponent<AudioSource> ().time = 0;
+			GetComponent<AudioSource> ().Play ();
 		}
 	}
 }

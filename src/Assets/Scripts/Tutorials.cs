@@ -19,8 +19,8 @@ public class Tutorials : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        screenwidth = Camera.main.GetComponent<Ratio>().scalewidth;
-        screenheight = Camera.main.GetComponent<Ratio>().scaleheight;
+        screenwidth = Screen.width * Camera.main.GetComponent<Ratio>().scalewidth;
+        screenheight = Screen.height;
         linepos = 1;
 	}
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PageAnimations : MonoBehaviour 
+public class BookAnimations : MonoBehaviour 
 {
 	void Start () 
 	{

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Book : MonoBehaviour 
+{
+	public void OpenBook()
+	{
+		GetComponent<Animation> ().Play ("Open");
+	}
+}
