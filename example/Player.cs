@@ -17,7 +17,7 @@ public static class Player
 
     static int Frames(float seconds) => Math.Max(1, (int)Math.Round(seconds * 30));
 
-    // One command a line: wait S, tap X Y, hold X Y S, drag X1 Y1 X2 Y2 S, pinch X Y D S, key NAME, look.
+    // One command a line: wait S, tap X Y, hold X Y S, drag X1 Y1 X2 Y2 [X3 Y3 ...] S, pinch X Y D S, key NAME, look.
     public static void Do(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -40,8 +40,14 @@ public static class Player
                 Frame();
                 break;
             case "drag":
-                for (int i = 0, k = Frames(n[4]); i <= k; i++)
-                    Frame(At(n[0] + (n[2] - n[0]) * i / k, n[1] + (n[3] - n[1]) * i / k));
+                int legs = n.Length / 2 - 1, steps = Frames(n[n.Length - 1] / legs);
+                Frame(At(n[0], n[1]));
+                for (int leg = 0; leg < legs; leg++)
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        int a = 2 * leg;
+                        Frame(At(n[a] + (n[a + 2] - n[a]) * i / steps, n[a + 1] + (n[a + 3] - n[a + 1]) * i / steps));
+                    }
                 Frame();
                 break;
             case "pinch":

@@ -194,7 +194,7 @@ public static class Scenes
         MeshRenderer floor = plane.AddComponent<MeshRenderer>();
         floor.material = Mat("floor");
         floor.size = new Vector3(20, 0, 20);
-        plane.AddComponent<BoxCollider>().size = new Vector3(20, 0.1f, 20);
+        plane.AddComponent<BoxCollider>().size = new Vector3(30, 0.1f, 30);
 
         new GameObject("Border");
         Faded("Stars");

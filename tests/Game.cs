@@ -18,16 +18,21 @@ public sealed class Game : IDisposable
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "hexarfall-" + Guid.NewGuid());
 
     // stars: a save from earlier play, 3 stars a level from the first.
-    public Game(int stars = 0)
+    public Game(int stars = 0, int width = 540)
     {
+        UnityEngine.Screen.width = width;
+        UnityEngine.Screen.height = 960;
         Directory.CreateDirectory(Folder);
         Application.persistentDataPath = Folder;
         if (stars > 0)
             Save(Enumerable.Range(0, 70).Select(i => Math.Clamp(stars - 3 * i, 0, 3)).ToArray());
         Console.SetOut(printed);
         Scenes.Register();
-        Engine.Boot("Menu");
+        Restart();
     }
+
+    // The game started again on the same save folder.
+    public void Restart() => Engine.Boot("Menu");
 
     public string Progress => Path.Combine(Folder, "Progress.xml");
 
@@ -64,7 +69,7 @@ public sealed class Game : IDisposable
     {
         ToLevels((level + 15) / 16);
         int n = (level - 1) % 16;
-        Do($"tap {LevelX[n % 4]} {LevelY[n / 4]}", "wait 3.2");
+        Do($"tap {LevelX[n % 4]} {LevelY[n / 4]}", "wait 4");
         if (level == 1)
             Do("tap 270 200", "tap 270 200", "tap 270 200", "tap 270 200", "wait 0.2");
     }
