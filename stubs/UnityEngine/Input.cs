@@ -3,13 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
-    public enum KeyCode { None, Space, Escape }
+    public enum KeyCode { Space, Escape }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -48,7 +47,7 @@ namespace UnityEngine
                 bool was = i < previous.Count && previous[i].phase != TouchPhase.Ended;
                 if (i < down.Length)
                 {
-                    Touch touch = new Touch { fingerId = i, position = down[i] };
+                    Touch touch = new Touch { position = down[i] };
                     if (was)
                     {
                         touch.deltaPosition = down[i] - previous[i].position;
