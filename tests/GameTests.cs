@@ -101,7 +101,7 @@ public class GameTests
         game.Do($"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 0.2");
         Assert.Equal(1, Camera.main.GetComponent<GameGUI>().collectables);
         Assert.Contains("sound: collectable", game.Printed);
-        Assert.True(GameObject.FindGameObjectsWithTag("Collectable").Any(c => c.GetComponent<Animation>().IsPlaying("Collectable_Break")));
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Collectable"), c => c.GetComponent<Animation>().IsPlaying("Collectable_Break"));
         game.Do("wait 0.6");
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Collectable").Length);
     }
