@@ -48,6 +48,13 @@ public sealed class Game : IDisposable
             Player.Do(line);
     }
 
+    // Taps each arrow button in turn, leaving the avatar time for each step.
+    public void Walk(params string[] arrows)
+    {
+        foreach (string arrow in arrows)
+            Do($"tap {arrow}", "wait 0.8");
+    }
+
     public void OpenBook() => Do("wait 2.1", "tap 270 480", "wait 1.5");
 
     public void ToChapters()

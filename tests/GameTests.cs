@@ -35,7 +35,7 @@ public class GameTests
     {
         using Game game = new Game();
         game.Play(1);
-        game.Do($"tap {Game.Left}", "wait 0.8", $"tap {Game.Down}", "wait 0.8");
+        game.Walk(Game.Left, Game.Down);
         Assert.Equal("4", Game.Avatar.currentTile.name);
         game.Do($"tap {Game.Right}", "wait 1");
         Assert.Equal("5", Game.Avatar.currentTile.name);
@@ -113,7 +113,7 @@ public class GameTests
         game.Play(20);
         Assert.True(Tile("8").fading);
         Assert.Equal(new Color(0.0739f, 0.02285f, 1), Game.Find("8").GetComponent<Renderer>().sharedMaterial.color with { a = 1 });
-        game.Do($"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 0.8");
+        game.Walk(Game.Right, Game.Right);
         Assert.Equal("11", Game.Avatar.currentTile.name);
         Assert.False(Tile("8").fading);
         Assert.True(Tile("10").fading);
@@ -124,12 +124,12 @@ public class GameTests
     {
         using Game game = new Game(stars: 105);
         game.Play(33);
-        game.Do($"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 0.8");
+        game.Walk(Game.Right, Game.Right, Game.Right);
         Assert.Equal("1", Game.Avatar.currentTile.name);
         Assert.Contains("sound: teleport", game.Printed);
         Assert.Equal(Game.Find("1").transform.position.x, Game.Find("Character").transform.position.x);
         Assert.Equal(Game.Find("Character"), Camera.main.GetComponent<CameraToCharacter>().target);
-        game.Do($"tap {Game.Right}", "wait 0.8");
+        game.Walk(Game.Right);
         Assert.Equal("2", Game.Avatar.currentTile.name);
     }
 
@@ -140,7 +140,7 @@ public class GameTests
         game.Play(49);
         Assert.Equal("5", Game.Avatar.currentTile.name);
         Assert.Equal("1", Game.Clone.currentTile.name);
-        game.Do($"tap {Game.Up}", "wait 0.8");
+        game.Walk(Game.Up);
         Assert.Equal("5", Game.Avatar.currentTile.name);
 
         game.Do("tap 72 691", "wait 0.5", $"tap {Game.Down}", "wait 0.8");
@@ -162,8 +162,7 @@ public class GameTests
     {
         using Game game = new Game();
         game.Play(1);
-        foreach (string arrow in new[] { Game.Right, Game.Up, Game.Right, Game.Down })
-            game.Do($"tap {arrow}", "wait 0.8");
+        game.Walk(Game.Right, Game.Up, Game.Right, Game.Down);
         Assert.DoesNotContain("sound: lose", game.Printed);
         game.Do("wait 1.2");
         Assert.Contains("sound: lose", game.Printed);
@@ -175,8 +174,7 @@ public class GameTests
     {
         using Game game = new Game();
         game.Play(1);
-        foreach (string arrow in new[] { Game.Right, Game.Right, Game.Up, Game.Left, Game.Left })
-            game.Do($"tap {arrow}", "wait 0.8");
+        game.Walk(Game.Right, Game.Right, Game.Up, Game.Left, Game.Left);
         Assert.Contains("sound: win", game.Printed);
         SaveProgress saved = SaveProgress.Load(game.Progress);
         Assert.Equal(1, saved.Levels[0]);
@@ -195,7 +193,7 @@ public class GameTests
         using Game game = new Game();
         game.Save(Enumerable.Range(0, 70).Select(i => i == 1 ? 3 : 0).ToArray());
         game.Play(2);
-        game.Do($"tap {Game.Up}", "wait 0.8");
+        game.Walk(Game.Up);
         Assert.Contains("sound: win", game.Printed);
         Assert.Equal(3, SaveProgress.Load(game.Progress).Collectables[1]);
         game.Do("tap 275 504", "wait 2.8");

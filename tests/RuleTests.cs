@@ -95,10 +95,11 @@ public class RuleTests
     {
         using Game game = new Game(stars: 105);
         game.Play(33);
-        game.Do($"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 0.8", $"tap {Game.Right}", "wait 1.5");
+        game.Walk(Game.Right, Game.Right, Game.Right);
+        game.Do("wait 0.7");
         Assert.Equal("1", Game.Avatar.currentTile.name);
         Assert.Same(Game.Find("12"), Game.Avatar.oneWayPort);
-        game.Do($"tap {Game.Right}", "wait 0.8", $"tap {Game.Left}", "wait 0.8");
+        game.Walk(Game.Right, Game.Left);
         Assert.Equal("12", Game.Avatar.currentTile.name);
         Assert.Equal(2, game.Printed.Split('\n').Count(l => l == "sound: teleport"));
     }
