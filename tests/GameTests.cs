@@ -131,6 +131,9 @@ public class GameTests
         Assert.Equal(Game.Find("Character"), Camera.main.GetComponent<CameraToCharacter>().target);
         game.Walk(Game.Right);
         Assert.Equal("2", Game.Avatar.currentTile.name);
+        game.Walk(Game.Left);
+        Assert.Equal("12", Game.Avatar.currentTile.name);
+        Assert.Equal(2, game.Printed.Split('\n').Count(l => l == "sound: teleport"));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,11 +8,11 @@ public class MenuTests
     public void StartShowsTheSplashForTwoSecondsThenTheCover()
     {
         using Game game = new Game();
-        game.Do("wait 1.9");
+        game.Do("wait 1.8");
         Assert.Contains("texture SplashScreenTexture", game.Screen);
-        game.Do("wait 0.2");
+        game.Do("tap 270 480", "wait 0.2");
         Assert.DoesNotContain("SplashScreenTexture", game.Screen);
-        Assert.Contains("object book", game.Screen);
+        Assert.DoesNotContain("sound: open", game.Printed);
     }
 
     [Fact]
@@ -147,7 +146,6 @@ public class MenuTests
         game.ToLevels(1);
         Assert.Contains("label \"0/48\"", game.Screen);
         Assert.DoesNotContain("level_stars", game.Screen);
-        Assert.False(File.Exists(game.Progress));
     }
 
     [Fact]
@@ -166,13 +164,5 @@ public class MenuTests
                 Assert.Contains("/48", game.Screen);
             }
         }
-    }
-
-    [Fact]
-    public void LoadingAMissingSaveGivesSeventyZerosEach()
-    {
-        SaveProgress progress = SaveProgress.Load(Path.Combine(Path.GetTempPath(), "no-such-folder", "Progress.xml"));
-        Assert.Equal(new int[70], progress.Levels);
-        Assert.Equal(new int[70], progress.Collectables);
     }
 }

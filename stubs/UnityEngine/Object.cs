@@ -30,8 +30,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name;
-
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
 
@@ -130,7 +128,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
 
-        internal bool Live => !destroyed && gameObject.activeInHierarchy && (!(this is Behaviour b) || b.enabled);
+        internal bool Live => !destroyed && gameObject.activeInHierarchy;
 
         internal virtual Component Copy() => (Component)MemberwiseClone();
 
@@ -140,10 +138,7 @@ namespace UnityEngine
         internal virtual void OnAwake() { }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {

@@ -63,10 +63,7 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer { }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class BoxCollider : Collider
     {
@@ -121,7 +118,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit { distance = float.PositiveInfinity };
             foreach (BoxCollider box in Engine.Live().Where(o => (layerMask & (1 << o.layer)) != 0).SelectMany(o => o.components.OfType<BoxCollider>()))
             {
-                float? t = box.enabled ? box.Hit(ray) : null;
+                float? t = box.Hit(ray);
                 if (t <= maxDistance && t < hitInfo.distance)
                     hitInfo = new RaycastHit { collider = box, distance = t.Value, point = ray.origin + ray.direction * t.Value };
             }
@@ -136,7 +133,7 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public Rect rect = new Rect(0, 0, 1, 1);
 
-        public static Camera main => Engine.Live().Where(o => o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        public static Camera main => Engine.Live().Where(o => o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
         private Rect Pixels => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 

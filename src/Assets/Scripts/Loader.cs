@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class Loader : MonoBehaviour 
@@ -20,7 +19,18 @@ public class Loader : MonoBehaviour
 		TeleportTargetValues.Clear ();
 
 		TextAsset level = Resources.Load<TextAsset> ("Levels/" + PlayerPrefs.GetInt ("leveltoload"));
-		List<int>[] lists = level.text.Split ('\n').Select (line => line.Split (new char[] {' ', '\r'}, StringSplitOptions.RemoveEmptyEntries).Select (int.Parse).ToList ()).ToArray ();
+		string[] lines = level.text.Split ('\n');
+		List<int>[] lists = new List<int>[lines.Length];
+
+		for(int i = 0; i < lines.Length; i++)
+		{
+			lists [i] = new List<int> ();
+
+			foreach (string number in lines [i].Split (new char[] {' ', '\r'}, StringSplitOptions.RemoveEmptyEntries))
+			{
+				lists [i].Add (int.Parse (number));
+			}
+		}
 
 		MakeGrid grid = GetComponent<MakeGrid> ();
 		grid.GenerateGrid (lists [0]);
