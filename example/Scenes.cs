@@ -64,9 +64,10 @@ public static class Scenes
         return main;
     }
 
-    static GameObject Page<T>(string name, Vector3 position) where T : Renderer, new()
+    static GameObject Page<T>(string name, Vector3 position, Transform parent = null) where T : Renderer, new()
     {
         GameObject page = new GameObject(name);
+        page.transform.parent = parent;
         page.transform.position = position;
         page.AddComponent<Page>();
         Animate(page, ("Flip", 0.5f));
@@ -198,10 +199,13 @@ public static class Scenes
 
         new GameObject("Border");
         Faded("Stars");
-        gui.page1 = Page<SkinnedMeshRenderer>("Page 1", new Vector3(0, 1, 0));
-        gui.page2 = Page<SkinnedMeshRenderer>("Page 2", new Vector3(0, 1.1f, 0));
-        gui.page3 = Page<SkinnedMeshRenderer>("Page 3", new Vector3(0, 1.2f, 0));
-        gui.page4 = Page<SkinnedMeshRenderer>("Page 4", new Vector3(0, 1.3f, 0));
+        // Children of the camera, just past its near plane, so they cover the view wherever it goes;
+        // Page 4 nearest, as they stack.
+        Transform view = camera.transform;
+        gui.page1 = Page<SkinnedMeshRenderer>("Page 1", view.rotation * new Vector3(0, 0, -19.6f), view);
+        gui.page2 = Page<SkinnedMeshRenderer>("Page 2", view.rotation * new Vector3(0, 0, -19.7f), view);
+        gui.page3 = Page<SkinnedMeshRenderer>("Page 3", view.rotation * new Vector3(0, 0, -19.8f), view);
+        gui.page4 = Page<SkinnedMeshRenderer>("Page 4", view.rotation * new Vector3(0, 0, -19.9f), view);
 
         GameObject backgroundCamera = new GameObject("Background Camera");
         Scaler scaler = new GameObject("Background").AddComponent<Scaler>();

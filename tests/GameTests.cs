@@ -227,6 +227,7 @@ public class GameTests
         using Game game = new Game();
         game.Play(1);
         game.Do("tap 485 893", "wait 0.1");
+        Assert.Contains("object Page 1 at (270,480)", game.Screen);
         for (int i = 1; i <= 4; i++)
         {
             Renderer page = Game.Find("Page " + i).GetComponent<Renderer>();

@@ -153,10 +153,30 @@ namespace UnityEngine
 
     public sealed class Transform : Component
     {
-        private Vector3 euler;
+        private Vector3 euler, local;
+        private Transform parentTransform;
 
-        public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
+
+        // With a parent, the object keeps its place relative to the parent's position and rotation.
+        public Vector3 position
+        {
+            get => parentTransform == null ? local : parentTransform.position + parentTransform.rotation * local;
+            set => local = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position);
+        }
+
+        // As in Unity, an object given a parent stays where it stands.
+        public Transform parent
+        {
+            get => parentTransform;
+            set
+            {
+                Vector3 stands = position;
+                parentTransform = value;
+                position = stands;
+            }
+        }
+
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Vector3 localEulerAngles
