@@ -59,11 +59,36 @@ public class RuleTests
     public void AvatarOnAFadingTileLosesInACloneLevel()
     {
         using Game game = new Game(stars: 105);
-        game.Play(50);
-        Tile("11").Swap();
-        game.Do("wait 0.1");
+        game.Play(62);
+        game.Walk(Game.Right);
+        game.Do("tap 72 691", "wait 0.5");
+        game.Walk(Game.Right, Game.Right);
+        Assert.True(Tile("12").fading);
         Assert.Contains("sound: lose", game.Printed);
         Assert.True(Game.Find("Clone").GetComponent<Animation>().IsPlaying("Lose"));
+    }
+
+    [Fact]
+    public void CloneOnAButtonFadesItsTargetsAndOnATeleportComesOutAtItsPair()
+    {
+        using (Game game = new Game(stars: 105))
+        {
+            game.Play(56);
+            Assert.True(Tile("13").fading);
+            game.Do("tap 72 691", "wait 0.5");
+            game.Walk(Game.Right, Game.Right);
+            Assert.Equal("3", Game.Clone.currentTile.name);
+            Assert.False(Tile("13").fading);
+        }
+        using (Game game = new Game(stars: 105))
+        {
+            game.Play(64);
+            game.Do("tap 72 691", "wait 0.5");
+            game.Walk(Game.Right, Game.Right);
+            Assert.Equal("5", Game.Clone.currentTile.name);
+            Assert.Equal(Game.Find("5").transform.position.x, Game.Find("Clone").transform.position.x);
+            Assert.Same(Game.Find("Clone"), Camera.main.GetComponent<CameraToCharacter>().target);
+        }
     }
 
     [Fact]
