@@ -37,11 +37,12 @@ public class GameTests
         game.Play(1);
         game.Walk(Game.Left, Game.Down);
         Assert.Equal("4", Game.Avatar.currentTile.name);
-        game.Do($"tap {Game.Right}", "wait 1");
+        game.Do($"tap {Game.Right}", "wait 1.5");
         Assert.Equal("5", Game.Avatar.currentTile.name);
         Assert.Equal(Game.Find("5").transform.position, Game.Find("Character").transform.position);
         Assert.Null(Game.Find("4"));
         Assert.Contains("texture ControlsTex 1", game.Screen);
+        Assert.DoesNotContain("Exception", game.Printed);
     }
 
     [Fact]
@@ -117,6 +118,10 @@ public class GameTests
         Assert.Equal("11", Game.Avatar.currentTile.name);
         Assert.False(Tile("8").fading);
         Assert.True(Tile("10").fading);
+        game.Walk(Game.Right);
+        Game.Find("11").transform.position = Vector3.zero;
+        game.Do("wait 0.1");
+        Assert.DoesNotContain("Exception", game.Printed);
     }
 
     [Fact]
@@ -134,6 +139,9 @@ public class GameTests
         game.Walk(Game.Left);
         Assert.Equal("12", Game.Avatar.currentTile.name);
         Assert.Equal(2, game.Printed.Split('\n').Count(l => l == "sound: teleport"));
+        Game.Find("1").transform.position = Vector3.zero;
+        game.Do("wait 0.1");
+        Assert.DoesNotContain("Exception", game.Printed);
     }
 
     [Fact]
@@ -149,6 +157,9 @@ public class GameTests
         game.Do("tap 72 691", "wait 0.5", $"tap {Game.Down}", "wait 0.8");
         Assert.True(Game.Clone.CloneActive);
         Assert.Equal("1", Game.Clone.currentTile.name);
+        game.Do("tap 485 893", "wait 0.1", $"tap {Game.At("2")}", "wait 0.8");
+        Assert.Equal("1", Game.Clone.currentTile.name);
+        game.Do("tap 270 400", "tap 270 400", "tap 270 400", "wait 1.1");
         game.Do($"tap {Game.Right}", "wait 1");
         Assert.Equal("2", Game.Clone.currentTile.name);
         Assert.Equal("5", Game.Avatar.currentTile.name);
@@ -158,6 +169,7 @@ public class GameTests
         Assert.False(Game.Avatar.CloneActive);
         Assert.Equal("6", Game.Avatar.currentTile.name);
         Assert.Equal("2", Game.Clone.currentTile.name);
+        Assert.DoesNotContain("Exception", game.Printed);
     }
 
     [Fact]

@@ -146,6 +146,7 @@ public class MenuTests
         game.ToLevels(1);
         Assert.Contains("label \"0/48\"", game.Screen);
         Assert.DoesNotContain("level_stars", game.Screen);
+        Assert.DoesNotContain("Exception", game.Printed);
     }
 
     [Fact]

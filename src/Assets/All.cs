@@ -142,7 +142,7 @@ public class Tiles : MonoBehaviour {
                     ;
                 }
             }
-            else if (Vector2.Distance(tilepos, clonepos) < 0.09) {
+            else if (player.GetComponent<Character>().Clone && Vector2.Distance(tilepos, clonepos) < 0.09) {
                 if (!swapped) { //zeby nie swapowal sie co frame
                     foreach (GameObject tile in GameObject.FindGameObjectsWithTag("Tile")) {
                         if (tile != null && tile.GetComponent<Tiles>().buttonIndex == buttonValue) {
@@ -180,7 +180,7 @@ public class Tiles : MonoBehaviour {
                     }
                 }
             }
-            else if (Vector2.Distance(tilepos, clonepos) < 0.09) {
+            else if (player.GetComponent<Character>().Clone && Vector2.Distance(tilepos, clonepos) < 0.09) {
                 if (!ported) { //zeby portal nie dzialal co frame
                     foreach (GameObject tile in GameObject.FindGameObjectsWithTag("Tile")) { //znajdz sasiedni portal
                         if (tile != null && tile != gameObject && tile.GetComponent<Tiles>().teleportIndex == teleportIndex) {

@@ -14,7 +14,7 @@ public class CloneAnimation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Playing) {
-			if (GetComponent<Animation>().IsPlaying("Start_new") || GetComponent<Animation>().IsPlaying("Lose") || GetComponent<Animation>().IsPlaying("Win"))
+			if (GetComponent<Animation>().IsPlaying("Start_new") || GetComponent<Animation>().IsPlaying("Lose") || GetComponent<Animation>().IsPlaying("Win") || GetComponent<Animation>().IsPlaying("Swap"))
 			{		
 
 					foreach (AnimationState state in GetComponent<Animation>())

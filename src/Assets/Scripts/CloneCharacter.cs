@@ -158,6 +158,10 @@ public class CloneCharacter : MonoBehaviour {
 				 began = true;
 				
 				}
+				else if (Input.touchCount == 0)
+				{
+				 began = false;
+				}
 				
 				if(began)
 				{

@@ -178,7 +178,7 @@ public class GameGUI : MonoBehaviour
             GameObject.Find("Character").GetComponent<Character>().inMenus = true;
 			if (GameObject.Find("Character").GetComponent<Character>().Clone == true)
             {
-                GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = false;
+                GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = true;
             }
             page2.GetComponent<Renderer>().material = loadingScreens[0];
 
@@ -206,7 +206,7 @@ public class GameGUI : MonoBehaviour
         GameObject.Find("Character").GetComponent<Character>().inMenus = true;
 		if (GameObject.Find("Character").GetComponent<Character>().Clone == true)
         {
-            GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = false;
+            GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = true;
         }
 
         page1.GetComponent<Renderer>().material.mainTexture = helpScreens[0];

@@ -822,6 +822,8 @@ public class Menu : MonoBehaviour
 				Rect stars = new Rect(x,y,screenwidth, screenheight);
 				
 				count = t +  (i * 4) + collectables;
+				if(count >= progressCollectables.Count)
+					continue;
 				if(progressCollectables[count] == 1)
 				{
 					GUI.DrawTexture(stars,level_stars[0]);
@@ -856,7 +858,7 @@ public class Menu : MonoBehaviour
 	{
 		FileInfo saveInfo = new FileInfo(Application.persistentDataPath +"/Progress.xml");
 		if(!saveInfo.Exists)
-			yield return false;
+			yield break;
 		
 		SaveProgress currentprog = new SaveProgress();
 		currentprog = SaveProgress.Load(Application.persistentDataPath + "/Progress.xml");

@@ -20,7 +20,7 @@ public class Page : MonoBehaviour
 
 	void Update () 
 	{
-		if (Input.GetKeyUp(KeyCode.Space) && name == "Page 1") {
+		if (Input.GetKeyUp(KeyCode.Space) && name == "Page 1" && forward) {
 			Flip ();
 			MoveBack ();
 		}
@@ -56,7 +56,7 @@ public class Page : MonoBehaviour
 
 	public void ChangeMaterial(Material mat)
 	{
-		if (forward == true && GetComponentInChildren<Renderer> ().material != mat)
+		if (forward == true && GetComponentInChildren<Renderer> ().sharedMaterial != mat)
 		{
 			GetComponentInChildren<Renderer> ().material = mat;
 		}

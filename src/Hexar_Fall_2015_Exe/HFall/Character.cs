@@ -429,6 +429,10 @@ public class Character : MonoBehaviour
                 {
                     began = true;
                 }
+                else if(Input.touchCount == 0)
+                {
+                    began = false;
+                }
 
                 if (began == true)
                 {

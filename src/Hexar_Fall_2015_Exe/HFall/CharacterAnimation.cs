@@ -21,7 +21,7 @@ public class CharacterAnimation : MonoBehaviour
         {
 			//loop through the different kinds of animations
 
-            if (GetComponent<Animation>().IsPlaying("Start_new") || GetComponent<Animation>().IsPlaying("Lose") || GetComponent<Animation>().IsPlaying("Win"))
+            if (GetComponent<Animation>().IsPlaying("Start_new") || GetComponent<Animation>().IsPlaying("Lose") || GetComponent<Animation>().IsPlaying("Win") || GetComponent<Animation>().IsPlaying("Swap"))
             {
                 foreach (AnimationState state in GetComponent<Animation>())
                 {
