@@ -15,13 +15,8 @@ public class SaveProgress
 		}
 	}
 
-	//a missing file is a first start: nothing done yet
 	public static SaveProgress Load(string path)
 	{
-		if (!File.Exists(path))
-		{
-			return new SaveProgress { Levels = new int[70], Collectables = new int[70] };
-		}
 		using (FileStream stream = new FileStream(path, FileMode.Open))
 		{
 			return (SaveProgress)new XmlSerializer(typeof(SaveProgress)).Deserialize(stream);
