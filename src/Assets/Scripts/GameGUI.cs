@@ -248,8 +248,7 @@ public class GameGUI : MonoBehaviour
         }
         else
         {
-            var currentprog = new SaveProgress();
-            currentprog = SaveProgress.Load(Application.persistentDataPath + "/Progress.xml");
+            var currentprog = SaveProgress.Load(Application.persistentDataPath + "/Progress.xml");
 
             progressLevels = currentprog.Levels.ToList();
             progressCollectables = currentprog.Collectables.ToList();

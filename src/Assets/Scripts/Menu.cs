@@ -860,8 +860,7 @@ public class Menu : MonoBehaviour
 		if(!saveInfo.Exists)
 			yield break;
 		
-		SaveProgress currentprog = new SaveProgress();
-		currentprog = SaveProgress.Load(Application.persistentDataPath + "/Progress.xml");
+		SaveProgress currentprog = SaveProgress.Load(Application.persistentDataPath + "/Progress.xml");
 		progressLevels = currentprog.Levels.ToList();
 		progressCollectables = currentprog.Collectables.ToList();
 		for(int i =0; i < progressCollectables.Count; i++)

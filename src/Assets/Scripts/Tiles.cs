@@ -323,7 +323,7 @@ public class Tiles : MonoBehaviour {
     }
 
     public void Collectable() {
-        GameObject collect = (GameObject)Instantiate(CollectablePrefab, new Vector3(transform.position.x, 0.025f, transform.position.z), Quaternion.identity);
+        GameObject collect = Instantiate(CollectablePrefab, new Vector3(transform.position.x, 0.025f, transform.position.z), Quaternion.identity);
         collect.GetComponent<Collectables>().tile = int.Parse(gameObject.name);
     }
 
