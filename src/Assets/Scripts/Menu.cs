@@ -518,7 +518,7 @@ public class Menu : MonoBehaviour
 
         GUI.BeginGroup(new Rect(v.x, v.y, screenwidth, screenheight));
         int loadLevel;
-		int collectables = chapterNumber  * 16;
+		int levelOffset = chapterNumber  * 16;
 		
 		Rect starPos = new Rect(screenwidth * 0.45f, screenheight * 0.07f, screenwidth, screenheight);
 		GUIStyle starText = new GUIStyle();
@@ -552,7 +552,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level1,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 1 + collectables;
+			loadLevel = 1 + levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -565,7 +565,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level2,"",GUIStyle.none))
 		{	
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 2 +  collectables;
+			loadLevel = 2 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -578,7 +578,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level3,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 3 +  collectables;
+			loadLevel = 3 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -591,7 +591,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level4,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 4 +  collectables;
+			loadLevel = 4 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -609,7 +609,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level5,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 5 +  collectables;
+			loadLevel = 5 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -622,7 +622,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level6,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 6 +  collectables;
+			loadLevel = 6 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -635,7 +635,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level7,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 7 +  collectables;
+			loadLevel = 7 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -648,7 +648,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level8,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 8 +  collectables;
+			loadLevel = 8 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -665,7 +665,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level9,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 9 +  collectables;
+			loadLevel = 9 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -678,7 +678,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level10,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 10 +  collectables;
+			loadLevel = 10 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -691,7 +691,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level11,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 11 +  collectables;
+			loadLevel = 11 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -704,7 +704,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level12,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 12 +  collectables;
+			loadLevel = 12 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -721,7 +721,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level13,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 13 +  collectables;
+			loadLevel = 13 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -734,7 +734,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level14,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 14 +  collectables;
+			loadLevel = 14 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -747,7 +747,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level15,"",GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 15 +  collectables;
+			loadLevel = 15 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -760,7 +760,7 @@ public class Menu : MonoBehaviour
 		if(GUI.Button(level16, "", GUIStyle.none))
 		{
 			GameObject.Find ("Lock").GetComponent<FadeInTextures> ().FadeOut ();
-			loadLevel = 16 +  collectables;
+			loadLevel = 16 +  levelOffset;
 			PlayerPrefs.SetInt("leveltoload", loadLevel);
 			GameObject.Find("book").GetComponent<BookAnimations>().Flip();
 			Page1.GetComponent<Page>().ChangeMenu(menu_mats[2]);
@@ -821,7 +821,7 @@ public class Menu : MonoBehaviour
 				
 				Rect stars = new Rect(x,y,screenwidth, screenheight);
 				
-				count = t +  (i * 4) + collectables;
+				count = t +  (i * 4) + levelOffset;
 				if(count >= progressCollectables.Count)
 					continue;
 				if(progressCollectables[count] == 1)
